@@ -143,6 +143,17 @@ public class Global : MonoBehaviour
 	/// <returns>The ID.</returns>
 	public string AdmobID ()
 	{
+		switch (platform ())
+		{
+		case "ios":
+			return AppleAdmob;
+		case "android":
+			return GooglePlayAdmob;
+		case "amazon":
+			return AmazonAdmob;
+		case "windows":
+			return WindowsAdmob;
+		}
 		return string.Empty;
 	}
 	

@@ -15,6 +15,7 @@ public class ObjectToScreen : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
 	{
+		FindCenterOnScreen ();
 		print (_TargetPosition.ToString() + ", " + FindWidthInScreen(_Target) + ", " + ScreenRect.ToString());
 	}
 	
