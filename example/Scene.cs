@@ -123,7 +123,7 @@ public class Scene
 			foreach ((string call, Rect rect, string text) in Player.drawn)
 				Console.WriteLine(call + " " + rect + " " + text);
 			foreach (Material ad in gui.ads)
-				Console.WriteLine(ad.name + ": " + ad.mainTexture.name);
+				Console.WriteLine(ad.name + ": " + ad.mainTexture?.name);
 			break;
 		default:
 			Console.WriteLine("Commands: wait S, press KEY, click X Y, move X Y Z [RX RY RZ], ad close, ad click, pause, show");

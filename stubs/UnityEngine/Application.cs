@@ -72,8 +72,9 @@ namespace UnityEngine
 		public static void SetInt (string key, int value) => Prefs[key] = value.ToString();
 		public static void Save ()
 		{
+			string[] lines = Prefs.Select(p => p.Key + "\t" + p.Value).ToArray();
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllLines(file, Prefs.Select(p => p.Key + "\t" + p.Value));
+			File.WriteAllLines(file, lines);
 		}
 	}
 
