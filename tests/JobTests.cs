@@ -15,13 +15,14 @@ public class JobTests : IDisposable
 	Scene scene;
 
 	/// <summary>
-	/// Each test starts as a new run of the game would: a fresh persistentDataPath, and no ad handlers of an earlier Global
+	/// Each test starts as a new run of the game would: a fresh persistentDataPath, no analytics client, and no ad handlers of an earlier Global
 	/// </summary>
 	public JobTests ()
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		Console.SetOut(output);
 		Global.hasInterstitial = Global.hasInHouseAd = false;
+		Analytics.gua = null;
 		foreach (FieldInfo handlers in typeof(AdmobAdAgent).GetFields(BindingFlags.NonPublic | BindingFlags.Static).Concat(typeof(MG.MoreGamers).GetFields(BindingFlags.NonPublic | BindingFlags.Static)))
 			handlers.SetValue(null, null);
 	}
@@ -176,6 +177,12 @@ public class JobTests : IDisposable
 	[Fact]
 	public void SideAdShowsTheServedBannerAndOpensIt ()
 	{
+		scene = new Scene("banner=https://example.com/promo");
+		scene.global.GetComponent<Analytics>().trackingID = string.Empty;
+		scene.Run("wait 1");
+		Click("In-house banner");
+		Assert.Contains("OpenURL https://example.com/promo", output.ToString());
+		Assert.DoesNotContain("Analytics hit", output.ToString());
 		Play("banner=https://example.com/promo");
 		scene.Run("wait 1");
 		Assert.True(Drawn("In-house banner") && Drawn("Ad border"));
@@ -270,10 +277,10 @@ public class JobTests : IDisposable
 	public void DebugOverlayFollowsTheCar ()
 	{
 		Play("debug");
-		Assert.Contains("(512.0, 224.0, 50.0), 32, (x:496.00, y:408.00, width:32.00, height:16.00)", output.ToString());
+		Assert.Contains("(512.0, 224.0, 50.0), 32, (x:496.00, y:216.00, width:32.00, height:16.00)", output.ToString());
 		scene.Run("move 10 6 0");
 		scene.Run("wait 0.1");
-		Assert.Contains("(672.0, 224.0, 50.0), 32, (x:656.00, y:408.00, width:32.00, height:16.00)", output.ToString());
+		Assert.Contains("(672.0, 224.0, 50.0), 32, (x:656.00, y:216.00, width:32.00, height:16.00)", output.ToString());
 		Assert.Contains(Player.drawn, d => d.call == "DrawTexture" && d.rect.x == 656 && d.rect.width == 32);
 	}
 

@@ -345,16 +345,18 @@ public class Global : MonoBehaviour
 		{
 			// Google analytics events are nested, so that they can be organized by category
 			// Send an event for the given level and ad zone
-			Analytics.gua.sendEventHit ( (myInstance.Game != string.Empty ? "("+myInstance.Game+") " : string.Empty ) + "InternalAds",
-			                            "AdShown",adInfo.ClickURL, (level<0 ? Application.loadedLevel : level) );
+			if (Analytics.gua != null)
+				Analytics.gua.sendEventHit ( (myInstance.Game != string.Empty ? "("+myInstance.Game+") " : string.Empty ) + "InternalAds",
+				                            "AdShown",adInfo.ClickURL, (level<0 ? Application.loadedLevel : level) );
 			hasBeenShownBefore=true;
 		}
 		if (GUI.Button (r,string.Empty, GUIStyle.none))
 		{
 			// Google analytics events are nested, so that they can be organized by category
 			// Send an event for the given level and ad zone
-			Analytics.gua.sendEventHit ( (myInstance.Game != string.Empty ? "("+myInstance.Game+") " : string.Empty ) + "InternalAds",
-			                            "AdClicked",adInfo.ClickURL, (level<0 ? Application.loadedLevel : level) );
+			if (Analytics.gua != null)
+				Analytics.gua.sendEventHit ( (myInstance.Game != string.Empty ? "("+myInstance.Game+") " : string.Empty ) + "InternalAds",
+				                            "AdClicked",adInfo.ClickURL, (level<0 ? Application.loadedLevel : level) );
 			Application.OpenURL(adInfo.ClickURL);
 		}
 		return hasBeenShownBefore;

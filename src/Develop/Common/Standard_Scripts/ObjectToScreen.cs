@@ -6,6 +6,7 @@ public class ObjectToScreen : MonoBehaviour {
 	private Rect ScreenRect = new Rect();
 	
 	private Vector3 _TargetPosition;
+	private Texture2D HighlightTexture;
 	
 	// Use this for initialization
 	void Start ()
@@ -44,18 +45,20 @@ public class ObjectToScreen : MonoBehaviour {
 			
 			if (TempVector.x > SizeA2.x){
 				SizeA2.x = TempVector.x;
-			}else if (TempVector.x < SizeA1.x){
+			}
+			if (TempVector.x < SizeA1.x){
 				SizeA1.x = TempVector.x;
 			}
 			
 			if (TempVector.y > SizeB2.x){
 				SizeB2.x = TempVector.y;
-			}else if (TempVector.y < SizeB1.x){
+			}
+			if (TempVector.y < SizeB1.x){
 				SizeB1.x = TempVector.y;
 			}
 		}
 		
-		ScreenRect = new Rect (SizeA1.x, SizeB1.x,Mathf.Abs (SizeA2.x - SizeA1.x), Mathf.Abs (SizeB2.x - SizeB1.x));
+		ScreenRect = new Rect (SizeA1.x, Screen.height - SizeB2.x,Mathf.Abs (SizeA2.x - SizeA1.x), Mathf.Abs (SizeB2.x - SizeB1.x));
 		
 		//Finding the distance in the X and Y axes, from the sum of the difference
 		//between the extremes
@@ -113,9 +116,11 @@ public class ObjectToScreen : MonoBehaviour {
 	}
 	
 	public void OnGUI(){
-		Texture2D HighlightTexture = new  Texture2D( 1, 1 );
-		HighlightTexture.SetPixel( 0, 0, new Color(1,1,0,0.6f) );
-		HighlightTexture.Apply();
+		if (!HighlightTexture){
+			HighlightTexture = new  Texture2D( 1, 1 );
+			HighlightTexture.SetPixel( 0, 0, new Color(1,1,0,0.6f) );
+			HighlightTexture.Apply();
+		}
 		
 		GUI.DrawTexture(ScreenRect, HighlightTexture);
 	}
