@@ -57,7 +57,7 @@ public class GUIControl : MonoBehaviour
 		
 		DisableControls();
 		
-		adTextures = new Texture2D[8];
+		adTextures = new Texture2D[Global.MAX_SLOTS];
 		
 		if(toMakeInvisible)
 		{
@@ -83,14 +83,14 @@ public class GUIControl : MonoBehaviour
 		{
 			if(!adTextures[i])
 			{
-				Global.LoadInHouse(i == 0? 8 : i);
+				Global.LoadInHouse(i == 0? Global.MAX_SLOTS : i);
 				canCache = false;
 				break;
 			}
 		}
 		
 		//cache ias
-		if(i >= 8 )
+		if(i >= Global.MAX_SLOTS )
 		{
 			mustLoadIAS = true;
 			canCache = false;
@@ -124,19 +124,19 @@ public class GUIControl : MonoBehaviour
 			return;
 		}
 
-		if(adTextures[slot%8])
+		if(adTextures[slot%Global.MAX_SLOTS])
 		{
-			ads[0].mainTexture = adTextures[slot%8];
+			ads[0].mainTexture = adTextures[slot%Global.MAX_SLOTS];
 		}
 		
-		if(adTextures[(slot+1)%8])
+		if(adTextures[(slot+1)%Global.MAX_SLOTS])
 		{
-			ads[1].mainTexture = adTextures[(slot+1)%8];
+			ads[1].mainTexture = adTextures[(slot+1)%Global.MAX_SLOTS];
 		}
 		
-		if(adTextures[(slot+2)%8])
+		if(adTextures[(slot+2)%Global.MAX_SLOTS])
 		{
-			ads[2].mainTexture = adTextures[(slot+2)%8];
+			ads[2].mainTexture = adTextures[(slot+2)%Global.MAX_SLOTS];
 		}
 
 		minimap.gameObject.SetActive(true);
