@@ -312,7 +312,7 @@ public class Global : MonoBehaviour
 			moreGames ();
 		if (myInstance.adBorder)
 		{
-			float scale=(float)r.width/myInstance.defaultAd.width;
+			float scale=r.width/myInstance.defaultAd.width;
 			int border=(int)(myInstance.adBorderThickness*scale);
 			Rect adRect=new Rect (r.xMin-border,r.yMin-border,r.width+(2*border),r.height+(2*border));
 			GUI.DrawTexture (adRect, myInstance.adBorder);
@@ -335,7 +335,7 @@ public class Global : MonoBehaviour
 		// Add border if define
 		if (myInstance.adBorder)
 		{
-			float scale=(float)r.width/myInstance.defaultAd.width;
+			float scale=r.width/myInstance.defaultAd.width;
 			int border=(int)(myInstance.adBorderThickness*scale);
 			Rect adRect=new Rect (r.xMin-border,r.yMin-border,r.width+(2*border),r.height+(2*border));
 			GUI.DrawTexture (adRect, myInstance.adBorder);
@@ -623,8 +623,7 @@ public class Global : MonoBehaviour
 	public static Texture2D clone (Texture2D tex)
 	{
 		if (!tex) return null;
-		Texture2D newTex=tex;
-		return newTex;
+		return tex;
 	}
 	
 	public enum Where {Left, Right};
